@@ -15,7 +15,7 @@ public class MaxPosition : MonoBehaviour
             transform.position = new Vector3(Right.position.x, transform.position.y, transform.position.z);
         }
 
-        if (transform.position.x >= Right.position.x)
+        else if (transform.position.x >= Right.position.x)
         {
             transform.position = new Vector3(Left.position.x, transform.position.y, transform.position.z);
         }

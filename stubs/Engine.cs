@@ -232,7 +232,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var g in all)
+            foreach (var g in all.ToList())
                 Destroyed(g);
             all.Clear();
             routines.Clear();
@@ -264,13 +264,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             frame++;
             var live = Roots.SelectMany(r => Tree(r)).ToList();
-            var behaviours = live.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var b in behaviours.Where(b => !b.started && Alive(b)))
-            {
-                b.started = true;
-                if (Call(b, "Start") is IEnumerator routine)
-                    Run(routine, b);
-            }
+            var behaviours = StartAll(live);
             foreach (var body in live.Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b && b.gameObject.activeInHierarchy))
             {
                 body.velocity += new Vector2(0, -9.81f * body.gravityScale * Time.deltaTime);
@@ -285,13 +279,29 @@ namespace UnityEngine
                 else if (routine.frame < frame && routine.until <= Time.time + 1e-4f && routines.Remove(routine))
                     Step(routine);
             }
+            int? scene = pendingScene;
+            if (scene != null)
+                Load(scene.Value);
             foreach (var entry in doomed.Where(d => d.at <= Time.time + 1e-4f).ToList())
             {
                 doomed.Remove(entry);
                 DestroyNow(entry.target);
             }
-            if (pendingScene is int index)
-                Load(index);
+            // The new scene starts before the player can touch it.
+            if (scene != null)
+                StartAll(Roots.SelectMany(r => Tree(r)).ToList());
+        }
+
+        static List<MonoBehaviour> StartAll(List<GameObject> live)
+        {
+            var behaviours = live.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+            foreach (var b in behaviours.Where(b => !b.started && Alive(b)))
+            {
+                b.started = true;
+                if (Call(b, "Start") is IEnumerator routine)
+                    Run(routine, b);
+            }
+            return behaviours;
         }
 
         static void Load(int index)
