@@ -232,10 +232,10 @@ public class GameTests : IDisposable
         float spawned = Time.time;
         Play(() => body.velocity.x * obstacle.transform.position.x < 0, 2.2f, "Ball(Clone)");
         Assert.InRange(Time.time - spawned, 2, 2.1f);
-        Play(() => GameManager.Instance.EndGame, 6);
+        Play(() => Active("WarningLeft(Clone)") || Active("WarningRight(Clone)"), 4, "Ball(Clone)");
+        Host.Hit("Ball(Clone)", "Goal");
         Host.Wait(0.1f);
-        Assert.False(obstacle);
-        Assert.False(Engine.Find("WarningLeft(Clone)") || Engine.Find("WarningRight(Clone)"));
+        Assert.False(obstacle || Spawned() || Active("WarningLeft(Clone)") || Active("WarningRight(Clone)"));
     }
 
     [Fact]
@@ -260,6 +260,7 @@ public class GameTests : IDisposable
             if (prefab == manager.Mine)
                 Assert.Equal(("BlackColor", "BlackColor"), (ball.GetComponent<Animation>().lastPlayed, game.BackGround.lastPlayed));
             Assert.Equal(prefab == manager.Rocket || prefab == manager.Bird ? life - 1 : life, game.Life);
+            Assert.Equal(prefab == manager.Wood || prefab == manager.Mine, Active("MiniWood(Clone)"));
         }
     }
 
@@ -321,11 +322,18 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Match_EndsOnlyAtMaxScore()
+    public void Match_PastTheTopScoresForBlue_PastTheBottomForRed_EndsOnlyAtMaxScore()
     {
         Menu();
         Host.Click("TwoPlayers");
         var match = Get<MultiPlayerManager>("MultiPlayerManager");
+        match.Ball.position = new Vector3(0, 6);
+        Engine.Frame();
+        Assert.Equal(("1", "0"), (match.BlueScoreTxt.text, match.RedScoreTxt.text));
+        Host.Wait(3);
+        match.Ball.position = new Vector3(0, -6);
+        Engine.Frame();
+        Assert.Equal(("1", "1"), (match.BlueScoreTxt.text, match.RedScoreTxt.text));
         match.BlueScore = 4;
         match.CheckScore("blue");
         Assert.True(!match.BlueTxt.activeSelf && match.GoalMotion.gameObject.activeSelf);
