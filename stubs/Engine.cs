@@ -184,11 +184,7 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
-        public Vector3 right
-        {
-            get { float a = rotation.eulerAngles.z * MathF.PI / 180; return new Vector3(MathF.Cos(a), MathF.Sin(a), 0); }
-            set => rotation = Quaternion.Euler(0, 0, MathF.Atan2(value.y, value.x) * 180 / MathF.PI);
-        }
+        public Vector3 right { set => rotation = Quaternion.Euler(0, 0, MathF.Atan2(value.y, value.x) * 180 / MathF.PI); }
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) => rotation = Quaternion.Euler(rotation.eulerAngles + eulers);
     }
 
@@ -257,15 +253,13 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => Roots.SelectMany(r => Tree(r)).FirstOrDefault(g => g.name == name);
 
-        public static T FindObjectOfType<T>() where T : Component => Roots.SelectMany(r => Tree(r)).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c);
-
         public static void Frame()
         {
             Time.time += Time.deltaTime;
             frame++;
             var live = Roots.SelectMany(r => Tree(r)).ToList();
             var behaviours = StartAll(live);
-            foreach (var body in live.Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b && b.gameObject.activeInHierarchy))
+            foreach (var body in live.Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b))
             {
                 body.velocity += new Vector2(0, -9.81f * body.gravityScale * Time.deltaTime);
                 body.transform.position += (Vector3)(body.velocity * Time.deltaTime);

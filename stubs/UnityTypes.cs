@@ -56,13 +56,11 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Round(float f) => MathF.Round(f);
-        public static float Abs(float f) => MathF.Abs(f);
     }
 
     public static class Random
     {
-        static System.Random random = new System.Random();
-        public static void InitState(int seed) => random = new System.Random(seed);
+        static readonly System.Random random = new System.Random();
         public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
         public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
@@ -191,7 +189,6 @@ namespace UnityEngine
 
         public int positionCount { get => positions.Length; set => Array.Resize(ref positions, value); }
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
-        public Vector3 GetPosition(int index) => positions[index];
         [Obsolete] public void SetVertexCount(int count) => positionCount = count;
         [Obsolete] public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
     }
