@@ -84,8 +84,9 @@ public static class Host
         bool trigger = new[] { first, second }.Any(g => g.GetComponent<Collider2D>()?.isTrigger == true);
         Contact(first, second, trigger);
         Contact(second, first, trigger);
-        foreach (var body in new[] { first, second }.Select(g => g.GetComponent<Rigidbody2D>()).Where(body => body && !trigger))
-            body.velocity = -body.velocity;
+        if (!trigger)
+            foreach (var body in new[] { first, second }.Select(g => g.GetComponent<Rigidbody2D>()).Where(body => body))
+                body.velocity = -body.velocity;
         Engine.Frame();
     }
 

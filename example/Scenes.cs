@@ -137,18 +137,24 @@ public static class Scenes
         managers.AddComponent<SaveManager>().MyLevels = levels;
     }
 
-    static void Match(bool computer)
+    /// <summary>The ball at rest until BallMovement1 serves it.</summary>
+    static BallMovement1 Ball(GameObject ball)
     {
-        MainCamera();
-        var canvas = Canvas();
-        var manager = Obj("MultiPlayerManager").AddComponent<MultiPlayerManager>();
-        var ball = Obj("Ball");
         ball.tag = "Player";
         var body = ball.AddComponent<Rigidbody2D>();
         body.gravityScale = 0;
         var movement = ball.AddComponent<BallMovement1>();
         movement.rb2d = body;
         movement.ballForce = 300;
+        return movement;
+    }
+
+    static void Match(bool computer)
+    {
+        MainCamera();
+        var canvas = Canvas();
+        var manager = Obj("MultiPlayerManager").AddComponent<MultiPlayerManager>();
+        var ball = Ball(Obj("Ball")).gameObject;
         var wrap = ball.AddComponent<MaxPosition>();
         wrap.Left = Obj("Left", null, true, -2.9f).transform;
         wrap.Right = Obj("Right", null, true, 2.9f).transform;
@@ -200,17 +206,11 @@ public static class Scenes
         game.BackGround = Obj("BackGround").AddComponent<Animation>();
         game.DownLose = Obj("DownLose", null, true, 0, -5.5f).transform;
         var ball = Engine.Prefab(Obj("Ball"));
-        ball.tag = "Player";
-        var body = ball.AddComponent<Rigidbody2D>();
-        body.gravityScale = 0;
         ball.AddComponent<Animation>();
         var behaviour = ball.AddComponent<BallBehaviour>();
         behaviour.DownLose = game.DownLose;
         behaviour.Fx = Fx("FxBar");
-        var movement = ball.AddComponent<BallMovement1>();
-        movement.rb2d = body;
-        movement.ballForce = 300;
-        movement.GameLevel = true;
+        Ball(ball).GameLevel = true;
         ball.AddComponent<FixedPosition>();
         Obj("Trail0", ball.transform, false);
         Obj("Trail1", ball.transform, false);

@@ -251,13 +251,16 @@ namespace UnityEngine
                     yield return g;
         }
 
-        public static GameObject Find(string name) => Roots.SelectMany(r => Tree(r)).FirstOrDefault(g => g.name == name);
+        /// <summary>Every active object of the scene, parents first.</summary>
+        internal static IEnumerable<GameObject> Active => Roots.SelectMany(r => Tree(r));
+
+        public static GameObject Find(string name) => Active.FirstOrDefault(g => g.name == name);
 
         public static void Frame()
         {
             Time.time += Time.deltaTime;
             frame++;
-            var live = Roots.SelectMany(r => Tree(r)).ToList();
+            var live = Active.ToList();
             var behaviours = StartAll(live);
             foreach (var body in live.Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b))
             {
@@ -283,7 +286,7 @@ namespace UnityEngine
             }
             // The new scene starts before the player can touch it.
             if (scene != null)
-                StartAll(Roots.SelectMany(r => Tree(r)).ToList());
+                StartAll(Active.ToList());
         }
 
         static List<MonoBehaviour> StartAll(List<GameObject> live)

@@ -126,7 +126,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public static Camera main => Engine.Roots.SelectMany(r => Engine.Tree(r)).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c);
+        public static Camera main => Engine.Active.Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c);
 
         float Height => orthographicSize * 2;
         float Width => Height * Screen.width / Screen.height;
