@@ -20,7 +20,7 @@ public class AdsManager : MonoBehaviour
    
 
     public bool testMode = true;
-    ShowAdCallbacks adsCallBacks;
+    ShowAdCallbacks adsCallBacks = new ShowAdCallbacks();
     private void Awake()
     {
         // The last instance to wake becomes the shared one, and nothing clears it when destroyed.

@@ -21,13 +21,13 @@ public class Bird : MonoBehaviour {
         // flies right.
         if (Camera.main.WorldToScreenPoint(transform.position).x >= Screen.width)
         {
-            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.left * Force * Time.deltaTime);
+            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.left * Force * Time.fixedDeltaTime);
             transform.rotation = Quaternion.Euler(0, 0, 180);
         }
 
         else
         {
-            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.right * Force * Time.deltaTime);
+            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.right * Force * Time.fixedDeltaTime);
             transform.rotation = Quaternion.Euler(0, 0, 0);
         }
     }

@@ -51,7 +51,7 @@ public class DrawLine : MonoBehaviour
         else if (Input.GetMouseButtonUp(0))
             isMousePressed = false;
 
-        if (isMousePressed)
+        if (isMousePressed && line)
         {
             mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             mousePos.z = 0;
@@ -67,10 +67,10 @@ public class DrawLine : MonoBehaviour
                 pointsList.Add(mousePos);
                 line.SetVertexCount(pointsList.Count);
                 line.SetPosition(pointsList.Count - 1, pointsList[pointsList.Count - 1]);
-                Vector3 p = new Vector3();
-                Vector3 s = new Vector3();
-                // With only one point, indexing Count - 2 throws. p and s then both stay zero,
-                // giving a zero-length collider at the origin.
+                Vector3 p = mousePos;
+                Vector3 s = mousePos;
+                // With only one point, indexing Count - 2 throws. p and s then both stay at that
+                // point, giving a zero-length collider there.
                 try
                 {
                     p = pointsList[pointsList.Count - 2];
@@ -111,8 +111,10 @@ public class DrawLine : MonoBehaviour
         line.useWorldSpace = true;
         // A fresh list per stroke, so the duplicate check only looks at the current stroke.
         pointsList = new List<Vector3>();
-        // Only the renderer is destroyed after one second. The "Line" object stays as the parent
-        // of the segment colliders.
+        // Only the renderer and its material are destroyed after one second. The "Line" object
+        // stays as the parent of the segment colliders, which are all gone one second later.
         Destroy(line, 1);
+        Destroy(line.material, 1);
+        Destroy(lineObject, 2);
     }
 }

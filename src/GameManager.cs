@@ -91,7 +91,7 @@ public class GameManager : MonoBehaviour
         Life = life;
         LifeMax = Life;
         TimeGame = time;
-        TimeTxt.text = Count.ToString();
+        TimeTxt.text = TimeGame.ToString();
         Count = TimeGame;
         MaxGoal = maxGoal;
         GoalTxt.text = "0/" + MaxGoal.ToString();

@@ -55,6 +55,7 @@ public class LineRendererAI : MonoBehaviour
         BoxCollider2D coll = go.AddComponent<BoxCollider2D>();
         coll.size = new Vector3((s - p).magnitude, lineSize, lineSize);
         go.transform.parent = lineObject.transform;
+        Destroy(line.material, 1);
         Destroy(lineObject, 1);
     }
 }

@@ -17,13 +17,13 @@ public class Mine : MonoBehaviour {
         // From the right edge it heads left, rotated 90 degrees; otherwise right, rotated -90.
         if (Camera.main.WorldToScreenPoint(transform.position).x >= Screen.width)
         {
-            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.left * Force * Time.deltaTime);
+            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.left * Force * Time.fixedDeltaTime);
             transform.rotation = Quaternion.Euler(0, 0, 90);
         }
 
         else
         {
-            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.right * Force * Time.deltaTime);
+            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.right * Force * Time.fixedDeltaTime);
             transform.rotation = Quaternion.Euler(0, 0, -90);
         }
     }

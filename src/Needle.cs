@@ -16,13 +16,13 @@ public class Needle : MonoBehaviour {
         // Same launch rule as Mine: from the right edge it heads left, else right.
         if (Camera.main.WorldToScreenPoint(transform.position).x >= Screen.width)
         {
-            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.left * Force * Time.deltaTime);
+            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.left * Force * Time.fixedDeltaTime);
             transform.rotation = Quaternion.Euler(0, 0, 90);
         }
 
         else
         {
-            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.right * Force * Time.deltaTime);
+            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.right * Force * Time.fixedDeltaTime);
             transform.rotation = Quaternion.Euler(0, 0, -90);
         }
     }

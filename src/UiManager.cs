@@ -78,6 +78,7 @@ public class UiManager : MonoBehaviour
         PanelSelect.SetActive(true);
         PanelMenu.SetActive(false);
         BackBtn.gameObject.SetActive(true);
+        BackBtn.onClick.RemoveAllListeners();
         BackBtn.onClick.AddListener(ClosePanelSelect);
     }
     public void ClosePanelSelect()
@@ -93,6 +94,7 @@ public class UiManager : MonoBehaviour
         PanelIA.SetActive(true);
         PanelMenu.SetActive(false);
         BackBtn.gameObject.SetActive(true);
+        BackBtn.onClick.RemoveAllListeners();
         BackBtn.onClick.AddListener(ClosePanelIA);
     }
     public void ClosePanelIA()

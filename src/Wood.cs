@@ -17,11 +17,11 @@ public class Wood : MonoBehaviour
         // right.
         if (Camera.main.WorldToScreenPoint(transform.position).x >= Screen.width)
         {
-            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.left * Force * Time.deltaTime);
+            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.left * Force * Time.fixedDeltaTime);
         }
         else
         {
-            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.right * Force * Time.deltaTime);
+            transform.GetComponent<Rigidbody2D>().AddForce(Vector2.right * Force * Time.fixedDeltaTime);
         }
     }
     void Update()

@@ -236,6 +236,7 @@ namespace UnityEngine
             pendingScene = null;
             LoadedScene = -1;
             Time.time = 0;
+            Time.deltaTime = 1 / 60f;
             Input.mousePosition = Vector3.zero;
             Input.buttonDown = Input.buttonUp = Application.quitRequested = false;
         }

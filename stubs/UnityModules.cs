@@ -35,6 +35,7 @@ namespace UnityEngine.UI
         {
             readonly List<Action> calls = new List<Action>();
             public void AddListener(Action call) => calls.Add(call);
+            public void RemoveAllListeners() => calls.Clear();
             public void Invoke()
             {
                 foreach (var call in calls.ToArray())
@@ -92,7 +93,7 @@ namespace UnityEngine.Monetization
 
     public delegate void ShowAdFinishCallback(ShowResult result);
 
-    public struct ShowAdCallbacks
+    public class ShowAdCallbacks
     {
         public ShowAdFinishCallback finishCallback;
     }

@@ -67,7 +67,9 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime => 1 / 60f;
+        /// <summary>The frame's length, 60 frames a second unless the host sets another.</summary>
+        public static float deltaTime { get; set; } = 1 / 60f;
+        public static float fixedDeltaTime => 0.02f;
         public static float time { get; internal set; }
     }
 
@@ -146,8 +148,8 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float gravityScale = 1, mass = 1;
-        // A force acts over one physics step of 0.02 s.
-        public void AddForce(Vector2 force) => velocity += force / mass * 0.02f;
+        // A force acts over one physics step.
+        public void AddForce(Vector2 force) => velocity += force / mass * Time.fixedDeltaTime;
     }
 
     public class Collider2D : Behaviour

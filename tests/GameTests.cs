@@ -239,7 +239,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Obstacles_EachActsOnTheBall()
+    public void Obstacles_EachActsOnTheBall_EachSetsOffAsFastAtAnyFrameRate()
     {
         Unlock(6);
         Host.Click("Level6");
@@ -248,6 +248,16 @@ public class GameTests : IDisposable
         foreach (var prefab in new[] { manager.Needle, manager.Wood, manager.Mine, manager.Rocket, manager.Bird })
         {
             Play(Served, 5, "Ball(Clone)");
+            var speeds = new List<float>();
+            foreach (float frame in new[] { 1 / 30f, 1 / 120f })
+            {
+                Time.deltaTime = frame;
+                var launched = UnityEngine.Object.Instantiate(prefab, Vector2.zero, Quaternion.identity).GetComponent<Rigidbody2D>();
+                Play(() => launched.velocity.x != 0, 5, "Ball(Clone)");
+                speeds.Add(launched.velocity.x);
+            }
+            Time.deltaTime = 1 / 60f;
+            Assert.Equal(speeds[0], speeds[1]);
             var ball = game.CurrentBall;
             int life = game.Life;
             var obstacle = UnityEngine.Object.Instantiate(prefab, Vector2.zero, Quaternion.identity);
