@@ -51,8 +51,7 @@ public class AdsManager : MonoBehaviour
 
     public void ShowAdsNormal()
     {
-        ShowAdPlacementContent p = null;
-        p = Monetization.GetPlacementContent(videoId) as ShowAdPlacementContent;
+        ShowAdPlacementContent p = Monetization.GetPlacementContent(videoId) as ShowAdPlacementContent;
         if (p != null)
         {
             adsCallBacks.finishCallback = FinishCallback;
