@@ -71,18 +71,16 @@ public class ObstacleManager : MonoBehaviour
         Count = 0;
         int index = Random.Range(0, Obstacles.Count);
         // Random height between Down and Up. Left spawns use Down's x, right spawns use Up's x.
-        float yOf = Random.Range(Down.position.y, Up.position.y);
+        float y = Random.Range(Down.position.y, Up.position.y);
         int side = Random.Range(0, 2);
         if (side == 0)
         {
-            Vector2 o = new Vector2(Down.position.x, yOf);
+            Vector2 o = new Vector2(Down.position.x, y);
             RectTransform warn = Instantiate(WarningLeft, Vector2.zero, Quaternion.identity);
             warn.SetParent(Canvas.transform);
-            float warnX = 0;
-            float warnY = Camera.main.WorldToScreenPoint(o).y;
             // Warning sits at the screen edge (x 0 or Screen.width) at the obstacle's screen
             // height.
-            warn.position = new Vector2(warnX, warnY);
+            warn.position = new Vector2(0, Camera.main.WorldToScreenPoint(o).y);
             warn.localScale = new Vector3(1.5f, 1.5f, 1.5f);
             Destroy(warn.gameObject, 2);
             Instantiate(Obstacles[index], o, Quaternion.identity);
@@ -93,12 +91,10 @@ public class ObstacleManager : MonoBehaviour
         }
         else
         {
-            Vector2 o = new Vector2(Up.position.x, yOf);
+            Vector2 o = new Vector2(Up.position.x, y);
             RectTransform warn = Instantiate(WarningRight, Vector2.zero, Quaternion.identity);
             warn.SetParent(Canvas.transform);
-            float warnX = Screen.width;
-            float warnY = Camera.main.WorldToScreenPoint(o).y;
-            warn.position = new Vector2(warnX, warnY);
+            warn.position = new Vector2(Screen.width, Camera.main.WorldToScreenPoint(o).y);
             warn.localScale = new Vector3(1.5f, 1.5f, 1.5f);
             Destroy(warn.gameObject, 2);
             Instantiate(Obstacles[index], o, Quaternion.identity);
